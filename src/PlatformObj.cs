@@ -6,8 +6,11 @@ public class PlatformObj : MonoBehaviour
   // Start is called before the first frame update
   void Start()
   {
-    // Active state follows AndroidOpen alone, whatever the running platform.
+#if (UNITY_IPHONE || UNITY_IOS)
+    this.gameObject.SetActive(IOSOpen);
+#else
     this.gameObject.SetActive(AndroidOpen);
+#endif
   }
 
   // Update is called once per frame

@@ -48,7 +48,7 @@ namespace TalroDor{
 			Debug.Log("CheckAndShowVideo");
       
       if(!TestManager.Instance.useUnityVideo){
-			  AAAdmob.instance.ShowRewardedVideo(success, 0, test:true);
+			  AAAdmob.instance.ShowRewardedVideo(success, 0, autoShow:true);
       }  
 		  else if(UnityEngine.Advertisements.Advertisement.IsReady("rewardedVideo")){
         UnityEngine.Advertisements.ShowOptions options = new UnityEngine.Advertisements.ShowOptions

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace TalroDor.Ads
+{
+    public class ADIDS : ScriptableObject
+    {
+        public string bannerID;
+        public string[] interstitialIDs;
+        public string[] rewardVideoIDs;
+    }
+}

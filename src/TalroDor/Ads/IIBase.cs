@@ -1,0 +1,6 @@
+namespace TalroDor.Ads
+{
+    public interface IIBase
+    {
+    }
+}
