@@ -34,10 +34,10 @@ namespace UnityEngine
                     }
                 var waiting = routines;
                 routines = new List<(MonoBehaviour, IEnumerator, float)>();
-                foreach (var r in waiting)
-                    if (r.owner && Time.time < r.until)
+                foreach (var r in waiting.Where(r => r.owner))
+                    if (Time.time < r.until)
                         routines.Add(r);
-                    else if (r.owner)
+                    else
                         Step(r.owner, r.routine);
                 objects.RemoveAll(g => !g);
                 Time.time += 0.05f;
