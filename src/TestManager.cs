@@ -136,7 +136,7 @@ public class TestManager : MonoBehaviour
     void LoadAdConfigFromWeb()
     {
         if (configURL == string.Empty)
-            return;
+            checkCount = 3;
         var admobBannerID = PlayerPrefs.GetString("admob_banner", string.Empty);
         var admobInstID = PlayerPrefs.GetString("admob_inst", string.Empty);
         var admobVideoID = PlayerPrefs.GetString("admob_video", string.Empty);
@@ -222,7 +222,7 @@ public class TestManager : MonoBehaviour
                 
                 if (rootNode != null && !rootNode.IsNull)
                 {
-#if IOS 
+#if (UNITY_IPHONE || UNITY_IOS)
                     rootNode = baseNode["IOS"];
 #endif
                     //处理更新广告信息

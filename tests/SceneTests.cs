@@ -19,6 +19,11 @@ using Xunit;
 public class SceneTests
 {
     const string Key = "12345678901234567890123456789012";
+#if (UNITY_IPHONE || UNITY_IOS)
+    const string Platform = "IOS";
+#else
+    const string Platform = "Android";
+#endif
     readonly StringWriter log = new StringWriter();
     int hits;
 
@@ -72,13 +77,15 @@ public class SceneTests
     [Fact]
     public void ConfigIsAppliedKeptAndStartsTheAds()
     {
-        var config = "{\"Android\":{\"admob_video\":\"cfg-video\",\"unity_video\":\"42\",\"useUnityInst\":1,\"instCheckTimer\":30}}";
+        var section = "{\"admob_video\":\"{0}-video\",\"unity_video\":\"42\",\"useUnityInst\":1,\"instCheckTimer\":30}";
+        var config = "{\"Android\":" + section.Replace("{0}", "Android") + ",\"IOS\":" + section.Replace("{0}", "IOS") + "}";
+        var video = Platform + "-video";
         var manager = Scene(Serve(200, Crypto.encrypt(config, Key)));
         Player.Run(1);
         Assert.True(manager.loadConfigOK && manager.isCheckOver && !manager.isLoadingConfig && manager.useUnityInst);
-        Assert.Equal("cfg-video", PlayerPrefs.GetString("admob_video", ""));
+        Assert.Equal(video, PlayerPrefs.GetString("admob_video", ""));
         Assert.Equal(30, PlayerPrefs.GetInt("instCheckTimer", 0));
-        Assert.Equal(1, Count("AdMob RewardedAd cfg-video loaded"));
+        Assert.Equal(1, Count("AdMob RewardedAd " + video + " loaded"));
         Assert.Equal(1, Count("AdMob InterstitialAd inst loaded"));
         Assert.Equal(1, Count("Unity Ads initialized: 42"));
 
@@ -90,7 +97,7 @@ public class SceneTests
         Assert.Equal(1, hits);
         Assert.True(manager.isCheckOver && !manager.loadConfigOK && manager.useUnityInst);
         Assert.Equal(30, manager.instCheckTimer);
-        Assert.Equal(2, Count("AdMob RewardedAd cfg-video loaded"));
+        Assert.Equal(2, Count("AdMob RewardedAd " + video + " loaded"));
     }
 
     [Fact]
@@ -121,6 +128,7 @@ public class SceneTests
     public void InterstitialWaitsForTheIntervalAndStaysAwayWhenRemoved()
     {
         var manager = Scene();
+        Player.Run(0.1f);
         manager.instCheckTimer = 1;
         AAAdmob.instance.Init();
         AdManager.CheckAndShowInst();
@@ -209,12 +217,15 @@ public class SceneTests
     }
 
     [Fact]
-    public void PlatformObjFollowsAndroidOpen()
+    public void PlatformObjFollowsThePlatformsFlag()
     {
         var on = new GameObject("on").AddComponent<PlatformObj>();
-        on.AndroidOpen = true;
         var off = new GameObject("off").AddComponent<PlatformObj>();
-        off.IOSOpen = true;
+#if (UNITY_IPHONE || UNITY_IOS)
+        on.IOSOpen = off.AndroidOpen = true;
+#else
+        on.AndroidOpen = off.IOSOpen = true;
+#endif
         Player.Run(0.1f);
         Assert.True(on.gameObject.activeSelf && !off.gameObject.activeSelf);
     }
