@@ -130,7 +130,6 @@ public class SceneTests
         var manager = Scene();
         Player.Run(0.1f);
         manager.instCheckTimer = 1;
-        AAAdmob.instance.Init();
         AdManager.CheckAndShowInst();
         AdManager.CheckAndShowInst();
         Assert.Equal(1, Count("AdMob shows InterstitialAd inst"));
