@@ -144,7 +144,7 @@ public class TestManager : MonoBehaviour
         var unetUrl = PlayerPrefs.GetString("unet_url", string.Empty);
 
         var useUnityVideoInt = PlayerPrefs.GetInt("useUnityVideo", 0);
-        var userUnityInstInt = PlayerPrefs.GetInt("useUnityInst", 0);
+        var useUnityInstInt = PlayerPrefs.GetInt("useUnityInst", 0);
         var instTimer = PlayerPrefs.GetInt("instCheckTimer", 60);
         var showRateInt = PlayerPrefs.GetInt("showRateGame", 0);
         
@@ -156,7 +156,7 @@ public class TestManager : MonoBehaviour
             AAAdmob.instance.customRewardVideo = new string[] { admobVideoID };
 
         useUnityVideo = useUnityVideoInt == 0 ? false : true;
-        useUnityInst = userUnityInstInt == 0 ? false : true;
+        useUnityInst = useUnityInstInt == 0 ? false : true;
         showRateGame = showRateInt == 0 ? false : true;
         instCheckTimer = instTimer;
 
@@ -234,7 +234,7 @@ public class TestManager : MonoBehaviour
 
                     var useUnityVideoInt = PlayerPrefs.GetInt("useUnityVideo", 0);                   
                     var showRateInt = PlayerPrefs.GetInt("showRateGame", 0);
-                    var userUnityInstInt = PlayerPrefs.GetInt("useUnityInst", 0);
+                    var useUnityInstInt = PlayerPrefs.GetInt("useUnityInst", 0);
                     var instTimer = PlayerPrefs.GetInt("instCheckTimer", 60);
 
                     if (rootNode["useUnityVideo"] != null && useUnityVideoInt != rootNode["useUnityVideo"].AsInt)
@@ -243,10 +243,10 @@ public class TestManager : MonoBehaviour
                         useUnityVideo = useUnityVideoInt == 0 ? false : true;
                         PlayerPrefs.SetInt("useUnityVideo", (useUnityVideo ? 1 : 0));
                     }
-                    if (rootNode["useUnityInst"] != null && userUnityInstInt != rootNode["useUnityInst"].AsInt)
+                    if (rootNode["useUnityInst"] != null && useUnityInstInt != rootNode["useUnityInst"].AsInt)
                     {
-                        userUnityInstInt = rootNode["useUnityInst"].AsInt;
-                        useUnityInst = userUnityInstInt == 0 ? false : true;
+                        useUnityInstInt = rootNode["useUnityInst"].AsInt;
+                        useUnityInst = useUnityInstInt == 0 ? false : true;
                         PlayerPrefs.SetInt("useUnityInst", (useUnityInst ? 1 : 0));
                     }
                     if (rootNode["showRateGame"] != null  && showRateInt != rootNode["showRateGame"].AsInt)
